@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SageDataObject240;
@@ -451,7 +452,102 @@ namespace SDOv24
 
     #endregion
 
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
     public partial class SDO : ISDO
     {
+        private IWorkSpace workSpace;
+        private InvoiceHeader header = new InvoiceHeader();
+        private InvoiceItemLineCollection items = new InvoiceItemLineCollection();
+
+        public bool TestConnection(string path, string username, string password, string unique)
+        {
+            IWorkSpace test = new WorkSpace();
+            bool connected = test.Connect(path, username, password, unique);
+            test.Disconnect();
+            return connected;
+        }
+
+        public bool Connect(string path, string username, string password, string unique)
+        {
+            workSpace = new WorkSpace();
+            return workSpace.Connect(path, username, password, unique);
+        }
+
+        public void Disconnect()
+        {
+            workSpace.Disconnect();
+        }
+
+        public ISupplierData GetSupplier()
+        {
+            return new AccountData(workSpace.CreateObject("PurchaseRecord"));
+        }
+
+        public ICustomerData GetCustomer()
+        {
+            return new AccountData(workSpace.CreateObject("SalesRecord"));
+        }
+
+        public IInvoiceItemLineCollection GetInvoiceItemCollection()
+        {
+            return items;
+        }
+
+        public IInvoiceHeader GetInvoiceHeader()
+        {
+            return header;
+        }
+
+        public bool PostPurchaseInvoice(string accountRef, DateTime dueDate, string details, string invNo, double netAmt, double taxAmt, string nomCode, int taxCode, int deptCode)
+        {
+            dynamic post = workSpace.CreateObject("TransactionPost");
+            post.Header.SetField("ACCOUNT_REF", accountRef);
+            post.Header.SetField("DUE_DATE", dueDate);
+            post.Header.SetField("INV_REF", invNo);
+            post.Header.SetField("DETAILS", details);
+            dynamic item = post.Items.Add();
+            item.SetField("NOMINAL_CODE", nomCode);
+            item.SetField("DETAILS", details);
+            item.SetField("NET_AMOUNT", netAmt);
+            item.SetField("TAX_AMOUNT", taxAmt);
+            item.SetField("TAX_CODE", taxCode);
+            item.SetField("DEPT_NUMBER", deptCode);
+            return post.Update();
+        }
+
+        public bool PostSalesInvoice()
+        {
+            return PostSalesInvoice(sdoLedgerTypes.sdoLedgerInvoice);
+        }
+
+        public bool PostSalesInvoice(sdoLedgerTypes LedgerType)
+        {
+            dynamic post = workSpace.CreateObject("InvoicePost");
+            post.Type = LedgerType;
+            CopyFields(typeof(IInvoiceHeader), header, post.Header);
+            foreach (IInvoiceItemLine line in items.Lines)
+            {
+                CopyFields(typeof(IInvoiceItemLine), line, post.Items.Add());
+            }
+            bool posted = post.Update();
+            if (posted)
+            {
+                header = new InvoiceHeader();
+                items = new InvoiceItemLineCollection();
+            }
+            return posted;
+        }
+
+        /// <summary>
+        /// Sets each property of the interface type, read from source, as the field of that name.
+        /// </summary>
+        private static void CopyFields(Type type, object source, dynamic target)
+        {
+            foreach (PropertyInfo property in type.GetProperties())
+            {
+                target.SetField(property.Name, property.GetValue(source));
+            }
+        }
     }
 }
