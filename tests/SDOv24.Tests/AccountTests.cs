@@ -8,7 +8,7 @@ namespace SDOv24.Tests
         /// <summary>
         /// The same calls drive ICustomerData and ISupplierData, as their comments intend.
         /// </summary>
-        private static void AddAccount(dynamic ledger, string accRef)
+        internal static void AddAccount(dynamic ledger, string accRef)
         {
             Assert.True(ledger.AddNew());
             ledger.SetField("ACCOUNT_REF", accRef);
